@@ -68,6 +68,12 @@ public class GameController : MonoBehaviour
             player = GameObject.Find("0");
 
             GameObject.Find("GameController").GetComponent<Health>().loadHealth();
+            // Restore what earlier runs saved: gold, level progress, the shop's sold mark and the hold.
+            Gold = PlayerPrefs.GetInt("Gold");
+            cl = PlayerPrefs.GetInt("currentLevel", 1);
+            CrewmemberPurchased = PlayerPrefs.GetInt("CrewmemberPurchased") == 1;
+            shipInventory = CharacterBank.load("ship_inventory.bin", new List<Item>());
+            numShipInventory = shipInventory.Count;
             // Adding zero only pushes the current Gold into the HUD label and PlayerPrefs.
             addMoney(0);
 

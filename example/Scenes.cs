@@ -162,7 +162,10 @@ public static class Scenes
         Trigger<CircleCollider2D>(body, 0.3f);
         body.AddComponent<Animator>();
         body.AddComponent<Follow>();
-        body.AddComponent<Attack>().bulletGameObject = bullet;
+        Attack attack = body.AddComponent<Attack>();
+        attack.bulletGameObject = bullet;
+        // Switched on only while a follower attacks.
+        attack.enabled = false;
         GameObject image = Sprite("image", Make("item", captain));
         Trigger<CircleCollider2D>(image, 0.1f);
         image.AddComponent<Weapon>().bulletGameObject = bullet;

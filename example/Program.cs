@@ -82,16 +82,18 @@ public static class Host
                 Frames(1);
                 break;
             case "screen":
-                Screen.SetResolution(int.Parse(w[1]), int.Parse(w[2]), false);
+                // The player resizes the window between frames.
+                Screen.width = int.Parse(w[1]);
+                Screen.height = int.Parse(w[2]);
                 Frames(2);
                 return Status() + " screen=" + Screen.width + "x" + Screen.height + " camera=" + Show("cam").Split('\n')[0];
             case "show":
-                return Show(w[1]);
+                return w.Length > 1 ? Show(w[1]) : string.Join(" ", Engine.Roots().Select(r => r.name));
             case "quit":
                 Application.Quit();
                 return "saved and quit";
             default:
-                return "commands: hold KEY [N], type TEXT, click NAME, rclick NAME, walk NAME, wait N, send NAME METHOD [ARG], screen W H, show NAME, quit";
+                return "commands: hold KEY [N], type TEXT, click NAME, rclick NAME, walk NAME, wait N, send NAME METHOD [ARG], screen W H, show [NAME], quit";
         }
         return Status();
     }
@@ -104,10 +106,12 @@ public static class Host
         if (target == null) { Console.WriteLine("no active " + name); return; }
         Collider2D goal = target.GetComponent<Collider2D>();
         string scene = SceneManager.GetActiveScene().name;
+        Vector2 last = GameObject.Find(GameObject.Find("GameController").GetComponent<Inventory>().currentCrewmember.ToString()).transform.position;
         for (int i = 0; i < 1500 && goal != null && SceneManager.GetActiveScene().name == scene && !Application.quitting; i++)
         {
             GameObject lead = GameObject.Find(GameObject.Find("GameController").GetComponent<Inventory>().currentCrewmember.ToString());
-            if (lead.GetComponent<Collider2D>().IsTouching(goal)) break;
+            if (lead.GetComponent<Collider2D>().IsTouching(goal) || Vector2.Distance(lead.transform.position, last) > 1) break;
+            last = lead.transform.position;
             KeyCode[] keys = lead.GetComponent<CharacterController>().controls;
             Vector2 d = (Vector2)goal.transform.TransformPoint(goal.offset) - (Vector2)lead.transform.position;
             Input.SetKey(keys[0], d.y > 0.05f);

@@ -100,10 +100,12 @@ public class Weapon : MonoBehaviour
     // a hazard to enemies only while it swings.
     IEnumerator swing(Item item)
     {
-        swingEndTime = Time.time + 1f;
+        float start = Time.time;
+        swingEndTime = start + 1f;
         tag = "EnemyHazard";
-        for (float time = 0; time < 1; time += Time.deltaTime)
+        while (Time.time < start + 1f)
         {
+            float time = Time.time - start;
             int direction = parent.GetComponent<CharacterController>().direction;
             float angle = (90 - time * 190) * Mathf.Deg2Rad;
             Vector3 body = parent.transform.Find("body").position;
@@ -111,7 +113,9 @@ public class Weapon : MonoBehaviour
             transform.rotation = Quaternion.Euler(0f, 0f, direction * Mathf.Lerp(item.Rotation + 90, item.Rotation - 100, time));
             yield return null;
         }
-        tag = "Untagged";
+        // A new swing may have begun this frame already.
+        if (Time.time >= swingEndTime)
+            tag = "Untagged";
     }
 
     // NumBullets 0 fires one straight shot and 2 or 3 a spread of that many, as

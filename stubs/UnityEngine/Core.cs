@@ -119,6 +119,9 @@ namespace UnityEngine
             foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
                 if (GetComponent(r.type) == null) AddComponent(r.type);
             Component c = (Component)Activator.CreateInstance(type);
+            // As in Unity, a circle added beside a sprite is sized to it.
+            SpriteRenderer sr = GetComponent<SpriteRenderer>();
+            if (c is CircleCollider2D circle && sr != null && sr.sprite != null) circle.radius = Sprite.size / 2;
             Attach(c);
             if (activeInHierarchy) Engine.Awake(c);
             return c;
@@ -336,11 +339,12 @@ namespace UnityEngine
         {
             frame++;
             Time.time = frame * step;
-            foreach (MonoBehaviour b in Behaviours())
-                if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
+            StartPending();
             ForEach("FixedUpdate");
             Physics2D.Simulate(touching);
             if (Input.GetMouseButtonDown(0)) Physics.SendMouseDown();
+            // What physics or a click switched on starts before its first Update, this frame.
+            StartPending();
             ForEach("Update");
             foreach (Coroutine c in coroutines.ToList())
             {
@@ -350,6 +354,12 @@ namespace UnityEngine
             }
             coroutines.RemoveAll(c => c.done);
             EndOfFrame();
+        }
+
+        static void StartPending()
+        {
+            foreach (MonoBehaviour b in Behaviours())
+                if (!b.started && b.enabled && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
         }
 
         static void EndOfFrame()
@@ -381,6 +391,12 @@ namespace UnityEngine
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
+        }
+
+        /// <summary>The active objects at the top of the hierarchy.</summary>
+        public static List<GameObject> Roots()
+        {
+            return objects.Where(o => o.transform.parent == null && o.activeInHierarchy).ToList();
         }
 
         internal static IEnumerable<MonoBehaviour> Behaviours()

@@ -107,7 +107,11 @@ namespace UnityEngine
         }
     }
 
-    public class Sprite : Object { }
+    public class Sprite : Object
+    {
+        // Every placeholder is 32 pixels square at 100 pixels a unit.
+        internal const float size = 0.32f;
+    }
     public class Material : Object { }
     public class AudioClip : Object { }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -56,6 +57,21 @@ public abstract class GameTest : IDisposable
     {
         for (int i = 1; i < n; i++) Run("hold O");
         Run("walk shipCollision", "click level" + n, "wait 2");
+    }
+
+    // A crewmember as the shop makes one, joined through GameController.reloadCrewmembers; it leads.
+    protected static Character AddCrewmember()
+    {
+        ClothingBank clothes = Find("GameController").GetComponent<ClothingBank>();
+        Character c = new Character(Bank.crewmembers.Count, false, true, 100, 0, 5, 0, 0, clothes.getHat(0), clothes.getFace(0), clothes.getBody(0), 0, new System.Collections.Generic.List<Item> { Item("pirate_sword") });
+        Bank.crewmembers.Add(c);
+        Game.reloadCrewmembers(c);
+        return c;
+    }
+
+    protected static int Count(string name)
+    {
+        return Engine.Roots().Count(r => r.name == name);
     }
 
     protected static float Distance(string a, string b)

@@ -135,10 +135,11 @@ public class JobTests : GameTest
         Assert.Equal("ui/portraits/oyster", Hud.Find("BossHUD").Find("boss_portrait").GetComponent<SpriteRenderer>().sprite.name);
         Assert.NotNull(Find("boss_projectile(Clone)"));
 
-        GameObject boss = Find("oyster");
-        boss.GetComponent<ShootingBossController>().TakeDamage(70);
-        Hud.Find("BossHUD").GetComponent<BossOverlay>().renderBossHUD(75);
-        Run("wait 2");
+        Hotbar.collectItem(0, Item("flintlock"));
+        Run("hold Alpha2", "hold Space", "wait 60");
+        Assert.Equal(69, Game.bossCurrentHealth);
+        Assert.True(Hud.Find("BossHUD").Find("health_bar").localScale.y < 8.4f);
+        for (int i = 0; i < 20 && !Hud.Find("victory_screen").gameObject.activeSelf; i++) Run("hold Space", "wait 50");
         Assert.True(Hud.Find("victory_screen").gameObject.activeSelf);
         Assert.Equal(2, Game.cl);
         Run("wait 120");

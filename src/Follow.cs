@@ -238,8 +238,7 @@ public class Follow : MonoBehaviour
                     {
                         GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingID = f[i];
                         GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingName = f[i].ToString();
-                        // Checks index i + 1 in the bank, not the crew ID f[i + 1].
-                        if (x.ContainsKey(i + 1) == false) //if they will not be attacking, then recheck their collsiers
+                        if (x.ContainsKey(f[i + 1]) == false) //if they will not be attacking, then recheck their collsiers
                         {
                             CircleCollider2D b = GameObject.Find(f[i].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
                             CircleCollider2D b2 = GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
@@ -283,7 +282,7 @@ public class Follow : MonoBehaviour
                     {
                         GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingID = f[i];
                         GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingName = f[i].ToString();
-                        if (x.ContainsKey(i + 1) == false) //if they will not be attacking, then recheck their collsiers
+                        if (x.ContainsKey(f[i + 1]) == false) //if they will not be attacking, then recheck their collsiers
                         {
                             CircleCollider2D b = GameObject.Find(f[i].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
                             CircleCollider2D b2 = GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();

@@ -36,6 +36,22 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Follow_TheOneBehindAnAttackerClosesTheGap()
+    {
+        AddCrewmember();
+        AddCrewmember();
+        Run("click head0", "hold RightArrow 100", "wait 100");
+        GameObject enemy = Object.Instantiate(Scenes.enemy, Find("1").transform.Find("body").position + new Vector3(0, -1.2f, 0), Quaternion.identity);
+        enemy.GetComponent<EnemyController>().detectionDistance = 0;
+        Run("wait 2");
+        Assert.Equal(new[] { 0, 2 }, Game.followingOrder);
+        Assert.Equal(0, Find("2").transform.Find("body").GetComponent<Follow>().followingID);
+        float gap = Distance("0", "2");
+        Run("hold UpArrow 20", "wait 50");
+        Assert.True(Distance("0", "2") < gap);
+    }
+
+    [Fact]
     public void ShopSlots_CostFifteenTimesTheSlotAndStopAtFifteen()
     {
         for (int i = 0; i < 23; i++) Run("hold J");

@@ -17,7 +17,7 @@ namespace UnityEngine
         Comma, Minus, Period, Slash, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         Colon, Semicolon, Less, Equals, Greater, Question, At, LeftBracket, Backslash, RightBracket, Caret, Underscore,
         BackQuote, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, Return, Escape, Menu
+        UpArrow, DownArrow, RightArrow, LeftArrow, Menu
     }
 
     /// <summary>Keyboard and mouse state; the host sets it before each frame.</summary>
@@ -173,7 +173,6 @@ namespace UnityEngine
     {
         [NonSerialized] Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
     }
 
     public class SpriteRenderer : Behaviour

@@ -142,7 +142,7 @@ public static class Host
     public static string Show(string name)
     {
         GameObject go = GameObject.Find(name);
-        if (go == null) return "no " + name;
+        if (go == null) return "no active " + name;
         StringBuilder s = new StringBuilder();
         Describe(go.transform, 0, s);
         return s.ToString().TrimEnd();

@@ -153,6 +153,9 @@ public static class Host
         GameObject go = t.gameObject;
         s.Append(new string(' ', depth * 2) + go.name + (go.activeSelf ? "" : " (inactive)") + " at " + (Vector2)t.position);
         if (go.tag != "Untagged") s.Append(" tag=" + go.tag);
+        // A bar's height, such as the boss HUD's health_bar, is its scale.
+        string scale = ((Vector2)t.localScale).ToString();
+        if (scale != "(1.00, 1.00)") s.Append(" scale=" + scale);
         SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
         if (sr != null) s.Append(" sprite=" + (sr.sprite == null ? "none" : sr.sprite.name) + (sr.enabled ? "" : " (hidden)") + " colour=" + sr.color + (sr.material == null ? "" : " material=" + sr.material.name));
         TMP_Text text = go.GetComponent<TMP_Text>();

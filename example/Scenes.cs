@@ -118,6 +118,9 @@ public static class Scenes
 
         enemy = Sprite("enemy", prefabs);
         enemy.tag = "Enemy";
+        // Enemies and bosses are built at the crew's size, so the sword's arc reaches one that
+        // stands against the lead.
+        enemy.transform.localScale = new Vector3(3, 3, 1);
         Trigger<CapsuleCollider2D>(enemy, 1f);
         enemy.AddComponent<Rigidbody2D>();
         enemy.AddComponent<Animator>();
@@ -362,6 +365,7 @@ public static class Scenes
     {
         GameObject boss = Sprite(name, null, 15, 0);
         boss.tag = "Boss";
+        boss.transform.localScale = new Vector3(3, 3, 1);
         Trigger<CapsuleCollider2D>(boss, 1.5f);
         boss.AddComponent<Rigidbody2D>();
         boss.AddComponent<Animator>();

@@ -70,9 +70,12 @@ public class JobTests : GameTest
     [Fact]
     public void LeadFights_MeleeRangedAndRum()
     {
+        // The enemy comes up against the lead from behind; the lead turns and swings the sword.
         PlayLevel(1);
-        Run("wait 60");
+        Run("hold LeftArrow 10", "wait 100");
         GameObject enemy = GameObject.FindGameObjectWithTag("Enemy");
+        Assert.Equal(97, Health.getHealth(0));
+        Run("hold RightArrow 1");
         for (int i = 0; i < 6 && enemy != null; i++) Run("hold Space", "wait 50");
         Assert.True(enemy == null);
         Assert.NotNull(Find("coin(Clone)"));
@@ -135,10 +138,13 @@ public class JobTests : GameTest
         Assert.Equal("ui/portraits/oyster", Hud.Find("BossHUD").Find("boss_portrait").GetComponent<SpriteRenderer>().sprite.name);
         Assert.NotNull(Find("boss_projectile(Clone)"));
 
-        Hotbar.collectItem(0, Item("flintlock"));
-        Run("hold Alpha2", "hold Space", "wait 60");
-        Assert.Equal(69, Game.bossCurrentHealth);
+        // The sword hurts the oyster standing against the lead; the flintlock finishes it from further off.
+        Run("walk oyster");
+        Run("hold Space", "wait 55");
+        Assert.Equal(70, Game.bossCurrentHealth);
         Assert.True(Hud.Find("BossHUD").Find("health_bar").localScale.y < 8.4f);
+        Hotbar.collectItem(0, Item("flintlock"));
+        Run("hold LeftArrow 30", "hold RightArrow 1", "hold Alpha2");
         for (int i = 0; i < 20 && !Hud.Find("victory_screen").gameObject.activeSelf; i++) Run("hold Space", "wait 50");
         Assert.True(Hud.Find("victory_screen").gameObject.activeSelf);
         Assert.Equal(2, Game.cl);

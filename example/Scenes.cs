@@ -116,20 +116,26 @@ public static class Scenes
         cannonball.AddComponent<CannonBall>();
         cannonball.AddComponent<PickUpSound>();
 
-        enemy = Sprite("enemy", prefabs);
-        enemy.tag = "Enemy";
-        // Enemies and bosses are built at the crew's size, so the sword's arc reaches one that
-        // stands against the lead.
-        enemy.transform.localScale = new Vector3(3, 3, 1);
-        Trigger<CapsuleCollider2D>(enemy, 1f);
-        enemy.AddComponent<Rigidbody2D>();
-        enemy.AddComponent<Animator>();
-        enemy.AddComponent<EnemySounds>();
+        enemy = Foe("enemy", prefabs, 0, "Enemy", 1f);
         EnemyController controller = enemy.AddComponent<EnemyController>();
         controller.coinPrefab = coin;
         controller.weaponPrefab = weaponDrop;
         controller.clothingPrefab = clothDrop;
-        Trigger<CircleCollider2D>(Make("hitbox", enemy), 0.5f).gameObject.AddComponent<HitBox>();
+    }
+
+    // An enemy or a boss with the HitBox that takes the crew's blows. Both are built at the crew's
+    // size, so the sword's arc reaches one that stands against the lead.
+    static GameObject Foe(string name, GameObject parent, float x, string tag, float size)
+    {
+        GameObject foe = Sprite(name, parent, x);
+        foe.tag = tag;
+        foe.transform.localScale = new Vector3(3, 3, 1);
+        Trigger<CapsuleCollider2D>(foe, size);
+        foe.AddComponent<Rigidbody2D>();
+        foe.AddComponent<Animator>();
+        foe.AddComponent<EnemySounds>();
+        Trigger<CircleCollider2D>(Make("hitbox", foe), 0.5f).gameObject.AddComponent<HitBox>();
+        return foe;
     }
 
     /// <summary>The GameController with the captain "0", its camera and the whole HUD; built once
@@ -363,13 +369,7 @@ public static class Scenes
 
     static void Boss(string name)
     {
-        GameObject boss = Sprite(name, null, 15, 0);
-        boss.tag = "Boss";
-        boss.transform.localScale = new Vector3(3, 3, 1);
-        Trigger<CapsuleCollider2D>(boss, 1.5f);
-        boss.AddComponent<Rigidbody2D>();
-        boss.AddComponent<Animator>();
-        boss.AddComponent<EnemySounds>();
+        GameObject boss = Foe(name, null, 15, "Boss", 1.5f);
         if (name == "oyster" || name == "totem")
         {
             ShootingBossController shooter = boss.AddComponent<ShootingBossController>();
@@ -388,6 +388,5 @@ public static class Scenes
                 call.firstEnemyPrefab = call.secondEnemyPrefab = enemy;
             }
         }
-        Trigger<CircleCollider2D>(Make("hitbox", boss), 0.5f).gameObject.AddComponent<HitBox>();
     }
 }

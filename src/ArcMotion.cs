@@ -32,8 +32,14 @@ public class ArcMotion : MonoBehaviour
 
     void Update()
     {
-        // t runs from 0 to 1 over 1 / speed seconds; after that the object is no longer moved.
+        // t runs from 0 to 1 over 1 / speed seconds; the frame that passes 1 puts the object on the
+        // landing point, and after that it is no longer moved.
         float t = (Time.time - startTime) * speed;
+        if (t > 1f)
+        {
+            t = 1f;
+            enabled = false;
+        }
         if (t <= 1f)
         {
             float x = Mathf.Lerp(startPosition.x, targetPosition.x, t);

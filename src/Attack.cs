@@ -115,8 +115,9 @@ public class Attack : MonoBehaviour
     void Update()
     {
         Dictionary<int, string> crewAttackEnemy = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
-        // An empty bank means no attack orders are active, so this member returns to following.
-        if(crewAttackEnemy.Count==0){
+        // An empty bank, or one with no order for this member, means it has no target, so it
+        // returns to following.
+        if(crewAttackEnemy.Count==0 || !crewAttackEnemy.ContainsKey(Int32.Parse(parent.gameObject.name))){
             Bail();
             return;
         }
@@ -327,7 +328,7 @@ public class Attack : MonoBehaviour
         {
             direction0 = parent.transform.Find("body").GetComponent<Follow>().direction;
             Vector2 dropPos = new Vector2(parent.transform.Find("body").transform.position.x+(float)offset[0]*direction0*1.5f, parent.transform.Find("body").transform.position.y+(float)offset[1]);
-            root.transform.position = Vector2.Lerp(dropPos, dropPos - Vector2.right*direction0 , timer);
+            root.transform.position = Vector2.Lerp(dropPos, dropPos - Vector2.right*direction0 , timer / 0.5f);
             timer += Time.deltaTime;
             yield return null;
         }
@@ -336,7 +337,7 @@ public class Attack : MonoBehaviour
         {
             direction0 = parent.transform.Find("body").GetComponent<Follow>().direction;
             Vector2 dropPos2 = new Vector2(parent.transform.Find("body").transform.position.x+(float)offset[0]*direction0*1.5f, parent.transform.Find("body").transform.position.y+(float)offset[1]);
-            root.transform.position = Vector2.Lerp(dropPos2 - Vector2.right*direction0, dropPos2, timer);
+            root.transform.position = Vector2.Lerp(dropPos2 - Vector2.right*direction0, dropPos2, timer / 0.5f);
             timer += Time.deltaTime;
             yield return null;
         }
@@ -345,10 +346,9 @@ public class Attack : MonoBehaviour
         root.transform.position = weaponPosition;
         if(stillAttacking){
             yield return new WaitForSeconds(3f);
-            // The restarted coroutine's handle is not stored, so the Bail and bailAllCoroutines
-            // calls stop only the first run; after that, stillAttacking going false is what ends
-            // the loop, once the current swing finishes.
-            StartCoroutine(CustomRangeAttack());
+            // The restarted coroutine's handle is stored, so Bail and bailAllCoroutines stop
+            // whichever run is current, in its shot or in this wait.
+            rangedAttack = StartCoroutine(CustomRangeAttack());
         }
     }
 
@@ -415,10 +415,10 @@ public class Attack : MonoBehaviour
         root.transform.position = weaponPosition;
         if(stillAttacking){
             yield return new WaitForSeconds(3);
-            // The restarted coroutine's handle is not stored, so only the stillAttacking flag ends
-            // this loop after the first swing; the 3 second wait runs after the swing, so a full
-            // cycle takes about 4 seconds.
-            StartCoroutine(CustomMeleeAttack());
+            // The restarted coroutine's handle is stored, so Bail and bailAllCoroutines stop
+            // whichever run is current; the 3 second wait runs after the swing, so a full cycle
+            // takes about 4 seconds.
+            meleeAttack = StartCoroutine(CustomMeleeAttack());
         }
     }
     

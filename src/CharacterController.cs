@@ -211,14 +211,15 @@ public class CharacterController : MonoBehaviour
             }
             moveSpeed = GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmemberSpeed(thisC.ID);
         }
-        // Points the cached parts back at the controlled crew member so that Update and
-        // flipDirection act on it again.
+        // Points the cached parts and the speed back at the controlled crew member so that Update
+        // and flipDirection act on it again.
         parent   = GameObject.Find(c.ID + "");
         hat      = parent.transform.Find("hat").gameObject;
         face     = parent.transform.Find("face").gameObject;
         body     = parent.transform.Find("body").gameObject;
         head     = parent.transform.Find("head").gameObject;
         weapon   = parent.transform.Find("item").gameObject;
+        moveSpeed = GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmemberSpeed(c.ID);
     }
 
     /// <summary>
@@ -424,9 +425,8 @@ public class CharacterController : MonoBehaviour
     }
     void OnTriggerExit2D(Collider2D collision)
     {
-        // Reacts to leaving the ship no matter which crew member leaves, unlike the enter handler,
-        // which only reacts for the current one.
-        if (collision.gameObject.name == "shipCollision")
+        // Like the enter handler, reacts only when the current crew member leaves the ship.
+        if (collision.gameObject.name == "shipCollision" && GameObject.Find("GameController").GetComponent<Inventory>().currentCrewmember == Int32.Parse(parent.name))
         {
             unhideCrewmemberHealth();
             GameObject.Find("cam").transform.Find("HUD").GetComponent<UpdateLeadCrewmember>().settingsActive = false;

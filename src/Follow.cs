@@ -36,7 +36,6 @@ public class Follow : MonoBehaviour
         parent = p;
         c = GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmember(int.Parse(parent.name));
         determineFollowingID();
-        updateDisabledScripts();
         rb = parent.GetComponent<Rigidbody2D>();
         hat = parent.transform.Find("hat").gameObject;
         face = parent.transform.Find("face").gameObject;
@@ -44,6 +43,8 @@ public class Follow : MonoBehaviour
         head = parent.transform.Find("head").gameObject;
         weapon = parent.transform.Find("item").transform.Find("image").gameObject;
         animator = parent.transform.Find("body").gameObject.GetComponent<Animator>();
+        // The parts and the animator are set first, since a member already attacking uses them.
+        updateDisabledScripts();
         // Animator starts off so the idle sprite shows until FixedUpdate finds the member outside
         // its leader's trigger.
         animator.enabled = false;
@@ -165,8 +166,9 @@ public class Follow : MonoBehaviour
                 //1 - is current inventory weapon? -> true
                 int idx = GameObject.Find("GameController").gameObject.GetComponent<Inventory>().getActiveLocationIndex(c.ID);
                 // The index comes from c while the fallback scan reads cid's inventory, so both
-                // refer to the same member only when cid equals c.ID.
-                if (c.Inventory[idx].Type == "melee" || c.Inventory[idx].Type == "ranged")
+                // refer to the same member only when cid equals c.ID. An empty active slot goes
+                // to the scan.
+                if (idx < c.Inventory.Count && (c.Inventory[idx].Type == "melee" || c.Inventory[idx].Type == "ranged"))
                 {
                     return true;
                 }

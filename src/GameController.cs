@@ -155,9 +155,9 @@ public class GameController : MonoBehaviour
         player = GameObject.Find(currentCrewmember.ToString());
         GameObject crewmemberObj = Instantiate(player, GameObject.Find("GameController").transform);
         crewmemberObj.name = c.ID.ToString();
-        // Only one "cam" may exist; the clone's copy is removed so lookups by name keep finding
-        // the original.
-        Destroy(crewmemberObj.transform.Find("cam").gameObject);
+        // Only one "cam" may exist; the clone's copy is removed at once so lookups by name keep
+        // finding the original.
+        DestroyImmediate(crewmemberObj.transform.Find("cam").gameObject);
         crewmemberObj.transform.Find("body").GetComponent<Follow>().passParentToFollow(crewmemberObj);
         crewmemberObj.GetComponent<CharacterController>().loadCrewmember(c);
         GetComponent<Health>().loadHealth();
@@ -176,8 +176,8 @@ public class GameController : MonoBehaviour
                 // persist too.
                 GameObject crewmemberObj = Instantiate(player, GameObject.Find("GameController").transform);
                 crewmemberObj.name = i.ToString();
-                // Each clone drops its copied camera, leaving a single object named "cam".
-                Destroy(crewmemberObj.transform.Find("cam").gameObject);
+                // Each clone drops its copied camera at once, leaving a single object named "cam".
+                DestroyImmediate(crewmemberObj.transform.Find("cam").gameObject);
                 crewmemberObj.GetComponent<CharacterController>().loadCrewmember(cb.getCrewmember(i));
                 GetComponent<Health>().loadHealth();
             }
@@ -234,7 +234,11 @@ public class GameController : MonoBehaviour
         activeCrewmember = newLead;
 
         // Order is a rotation starting at the lead, e.g. with four crew and lead 2 it is 2,3,0,1.
-        // Counts other than 2 to 4 leave the previous order unchanged.
+        // Counts other than 1 to 4 leave the previous order unchanged.
+        if (numCrewmembers == 1) {
+            followingOrder = new int[] {0};
+        }
+
         if (numCrewmembers == 2) {
             if (newLead == 0) {
                 followingOrder = new int[] {0,1};
@@ -310,15 +314,14 @@ public class GameController : MonoBehaviour
        for (int i = 0; i < numCrewmembers; i++)
         {
            string tempName = orderIndices[i].ToString();
-           // Rank i gets base (4 - i): rank 0 face 28, body 16; rank 3 face 7, body 4. The
-           // multipliers keep face over hat over head over body over item inside a rank, but ranks
-           // overlap (rank 0 item 12 sits under rank 1 face 21), and above four crew the values
-           // turn negative.
-           GameObject.Find(tempName).transform.Find("face").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 7;
-           GameObject.Find(tempName).transform.Find("hat").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 6;
-           GameObject.Find(tempName).transform.Find("head").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 5;
-           GameObject.Find(tempName).transform.Find("body").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 4;
-           GameObject.Find(tempName).transform.Find("item").gameObject.transform.Find("image").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 3;
+           // Rank i gets the five values from (4 - i) * 5 to (4 - i) * 5 + 4: rank 0 face 24, item
+           // 20; rank 3 face 9, item 5. Face is over hat over head over body over item inside a
+           // rank, and a whole rank is over the one behind it.
+           GameObject.Find(tempName).transform.Find("face").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 5 + 4;
+           GameObject.Find(tempName).transform.Find("hat").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 5 + 3;
+           GameObject.Find(tempName).transform.Find("head").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 5 + 2;
+           GameObject.Find(tempName).transform.Find("body").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 5 + 1;
+           GameObject.Find(tempName).transform.Find("item").gameObject.transform.Find("image").gameObject.GetComponent<SpriteRenderer>().sortingOrder = (4 - i) * 5;
         }
     }
 

@@ -202,9 +202,8 @@ public class Inventory : MonoBehaviour
         float height = 1;
 
         while(t<duration){
-            // t is used directly as the lerp factor, so the item reaches endPos at t = 1, while
-            // the loop stops at 0.75 about three quarters of the way.
-            Vector3 test = Vector3.Lerp(pos, endPos, t);
+            // The lerp factor is t over the duration, so the item reaches endPos as the loop ends.
+            Vector3 test = Vector3.Lerp(pos, endPos, t / duration);
             // A parabola peaking at height 1 when t = 0.375 and back to the start height at t =
             // 0.75.
             test.y = pos.y + height * (-Mathf.Pow(1 / (0.5f * duration) * t - 1, 2) + 1);

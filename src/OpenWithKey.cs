@@ -41,7 +41,7 @@ public class OpenWithKey : MonoBehaviour
                 int numCrewmembers = GameObject.Find("GameController").GetComponent<GameController>().numCrewmembers;
                 // Scans every crewmember's inventory; the name check ignores case, so "Key" and
                 // "KEY" both match.
-                for(int i = 0; i < numCrewmembers; i++){
+                for(int i = 0; i < numCrewmembers && !alreadyClaimed; i++){
                     for(int j = 0; j < GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers[i].Inventory.Count; j++){
                         if(GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers[i].Inventory[j].Name.ToLower() == "key"){
                             overlayCanvas.enabled = true;
@@ -94,8 +94,7 @@ public class OpenWithKey : MonoBehaviour
                             if(SceneManager.GetActiveScene().name == "SpookyForest"){
                                 PlayerPrefs.SetInt("crewmember2Unlocked", 1);
                             }
-                            // Only leaves the inner loop; the outer loop goes on, but
-                            // alreadyClaimed is not checked again inside it.
+                            // Leaves the inner loop; the outer loop stops on alreadyClaimed.
                             break;
                         }
                     }

@@ -59,6 +59,16 @@ public abstract class GameTest : IDisposable
         Run("walk shipCollision", "click level" + n, "wait 2");
     }
 
+    // A bought crewmember follows the captain into level n and breaks off to attack the enemy there.
+    protected static void FollowerAttacks(int level)
+    {
+        BuyCrewmember();
+        Run("click head0");
+        PlayLevel(level);
+        Run("walk " + GameObject.FindGameObjectWithTag("Enemy").name, "hold RightArrow 30");
+        for (int i = 0; i < 40 && !Game.crewmemberAttackEnemyBank.ContainsKey(1); i++) Run("wait 5");
+    }
+
     // A crewmember as the shop makes one, joined through GameController.reloadCrewmembers; it leads.
     protected static Character AddCrewmember()
     {

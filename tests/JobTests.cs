@@ -98,11 +98,7 @@ public class JobTests : GameTest
     [Fact]
     public void Followers_AttackAnEnemyTheyTouchAndGoBackIntoLine()
     {
-        BuyCrewmember();
-        Run("click head0");
-        PlayLevel(1);
-        Run("walk " + GameObject.FindGameObjectWithTag("Enemy").name, "hold RightArrow 30");
-        for (int i = 0; i < 40 && !Game.crewmemberAttackEnemyBank.ContainsKey(1); i++) Run("wait 5");
+        FollowerAttacks(1);
         Assert.True(Game.crewmemberAttackEnemyBank.ContainsKey(1));
         Assert.DoesNotContain(1, Game.followingOrder);
         for (int i = 0; i < 60 && GameObject.FindGameObjectWithTag("Enemy") != null; i++) Run("wait 10");

@@ -52,6 +52,25 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Follow_ALeadChangeEndsAFollowersAttackForGood()
+    {
+        FollowerAttacks(5);
+        Assert.True(Game.crewmemberAttackEnemyBank.ContainsKey(1));
+        // Into the second swing's wait, then the lead is chosen again, which ends every attack.
+        Run("wait 300", "click head0", "wait 250");
+        Assert.Equal("Untagged", Find("1").transform.Find("item").Find("image").tag);
+    }
+
+    [Fact]
+    public void Follow_AFollowerWithNothingInHandHasNoWeapon()
+    {
+        BuyCrewmember();
+        Run("rclick inventory0", "wait 40", "click head0");
+        Assert.Empty(Bank.getCrewmember(1).Inventory);
+        Assert.False(Find("1").transform.Find("body").GetComponent<Follow>().checkCrewmemberHasWeapon(1));
+    }
+
+    [Fact]
     public void ShopSlots_CostFifteenTimesTheSlotAndStopAtFifteen()
     {
         for (int i = 0; i < 23; i++) Run("hold J");

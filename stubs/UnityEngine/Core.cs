@@ -51,6 +51,8 @@ namespace UnityEngine
             Engine.toDestroy.Add(obj);
         }
 
+        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? ((Component)target).gameObject;

@@ -50,8 +50,10 @@ public class BossController : MonoBehaviour
             if (bossName == "noface") {
                 animator.SetBool("IsCalling", false);
             }
-            // Die disables this component, so the death branch runs only once.
+            // Die disables this component, so the death branch runs only once, and this frame
+            // ends here.
             Die();
+            return;
         }
 
         attackCounter -= Time.deltaTime;
@@ -143,10 +145,13 @@ public class BossController : MonoBehaviour
     {
         if (collision.CompareTag("Body") || collision.CompareTag("Head"))
         {
-            memberInAttackRange.Remove(collision.transform.parent.name);
-            // Leaving with either collider clears the flag even if another member is still in the
-            // list.
-            inAttackRange = false;
+            // A member stays in range while its other collider still touches this trigger.
+            Collider2D range = GetComponent<Collider2D>();
+            if (!range.IsTouching(collision.transform.parent.Find("body").GetComponent<Collider2D>()) && !range.IsTouching(collision.transform.parent.Find("head").GetComponent<Collider2D>()))
+            {
+                memberInAttackRange.Remove(collision.transform.parent.name);
+            }
+            inAttackRange = memberInAttackRange.Count > 0;
         }
     }
 

@@ -89,9 +89,9 @@ public class BossOverlay : MonoBehaviour
             boss_portrait.GetComponent<SpriteRenderer>().material = Resources.Load<Material>("ui/Grayscale");
             background.GetComponent<SpriteRenderer>().material = Resources.Load<Material>("ui/Grayscale");
 
-            // SET HEALTH DED
+            // SET HEALTH DED: health below zero leaves the bar empty
 
-            float healthPercent = 1 - ((initialHealth - currentHealth)/initialHealth);
+            float healthPercent = Mathf.Max(0f, 1 - ((initialHealth - currentHealth)/initialHealth));
             Vector3 healthBarLocalScale = healthBar.transform.localScale;
             healthBarLocalScale.y = 8.477548f*healthPercent;
             healthBar.transform.localScale = healthBarLocalScale;

@@ -13,9 +13,10 @@ public class BossProjectile : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        target = GameObject.FindGameObjectWithTag("Body").transform;
-        if (target != null)
+        GameObject body = GameObject.FindGameObjectWithTag("Body");
+        if (body != null)
         {
+            target = body.transform;
             // Calculate the direction towards the target
             direction = (target.position - transform.position).normalized;
         }

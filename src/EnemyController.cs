@@ -75,6 +75,7 @@ public class EnemyController : MonoBehaviour
             animator.SetBool("IsRunning", false);
             animator.SetBool("IsAttacking", false);
             Die();
+            return;
         }
 
         attackCounter -= Time.deltaTime;     //count down until we are able to attack again
@@ -152,8 +153,13 @@ public class EnemyController : MonoBehaviour
     {
         if (collision.CompareTag("Body") || collision.CompareTag("Head"))
         {
-            memberInAttackRange.Remove(collision.transform.parent.name);
-            inAttackRange = false;
+            // A member stays in range while its other collider still touches this trigger.
+            Collider2D range = GetComponent<Collider2D>();
+            if (!range.IsTouching(collision.transform.parent.Find("body").GetComponent<Collider2D>()) && !range.IsTouching(collision.transform.parent.Find("head").GetComponent<Collider2D>()))
+            {
+                memberInAttackRange.Remove(collision.transform.parent.name);
+            }
+            inAttackRange = memberInAttackRange.Count > 0;
         }
     }
 

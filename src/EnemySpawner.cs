@@ -18,10 +18,8 @@ public class EnemySpawner : MonoBehaviour
             // With the int overload, Random.Range excludes the max, so every index is in range.
             int enemyIndex = UnityEngine.Random.Range(0, Enemies.Count);
             GameObject enemy = Enemies[enemyIndex];
-            // This renames the prefab asset itself, not the clone. Each spawn appends more digits
-            // to the name.
-            enemy.name = enemy.name + UnityEngine.Random.Range(0, 100).ToString();
-            Instantiate(enemy, transform.position, Quaternion.identity);
+            // The clone, not the prefab, takes the prefab's name with a number added.
+            Instantiate(enemy, transform.position, Quaternion.identity).name = enemy.name + UnityEngine.Random.Range(0, 100).ToString();
             Destroy(gameObject);
         }
     }

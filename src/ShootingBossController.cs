@@ -52,8 +52,8 @@ public class ShootingBossController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Die disables this component, so this branch runs at most once; the rest of this frame's
-        // Update still runs after it.
+        // Die disables this component, so this branch runs at most once, and this frame ends with
+        // it.
         if (health <= 0)
         {
             this.gameObject.GetComponent<EnemySounds>().PlayDie(); // Play death sound
@@ -62,6 +62,7 @@ public class ShootingBossController : MonoBehaviour
             }
             animator.SetBool("IsShooting", false);
             Die();
+            return;
         }
 
         attackCounter -= Time.deltaTime;     //count down until we are able to attack again
@@ -166,9 +167,14 @@ public class ShootingBossController : MonoBehaviour
     {
         if (collision.CompareTag("Body") || collision.CompareTag("Head"))
         {
-            memberInAttackRange.Remove(collision.transform.parent.name);
-            // Cleared on any single exit, even if other members are still inside the trigger.
-            inAttackRange = false;
+            // A member stays in range while its other collider still touches this trigger.
+            Collider2D range = GetComponent<Collider2D>();
+            if (!range.IsTouching(collision.transform.parent.Find("body").GetComponent<Collider2D>()) && !range.IsTouching(collision.transform.parent.Find("head").GetComponent<Collider2D>()))
+            {
+                memberInAttackRange.Remove(collision.transform.parent.name);
+            }
+            // Cleared only when no member is left inside the trigger.
+            inAttackRange = memberInAttackRange.Count > 0;
         }
     }
 

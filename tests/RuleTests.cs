@@ -71,6 +71,18 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void Enemy_KeepsBitingTheOneLeftInReachWhenAnotherDies()
+    {
+        AddCrewmember();
+        Object.Instantiate(Scenes.enemy, new Vector3(1.5f, 0, 0), Quaternion.identity);
+        Run("wait 50");
+        Health.takeDamage(0, 1000);
+        double health = Health.getHealth(1);
+        Run("wait 450");
+        Assert.True(Health.getHealth(1) < health);
+    }
+
+    [Fact]
     public void ShopSlots_CostFifteenTimesTheSlotAndStopAtFifteen()
     {
         for (int i = 0; i < 23; i++) Run("hold J");

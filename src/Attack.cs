@@ -105,7 +105,7 @@ public class Attack : MonoBehaviour
         Vector3 diff = (pos2 - pos1).normalized;
         // Moves at the crew member's speed in units per second, independent of frame rate; it
         // keeps stepping even once at the stand point, so the member may jitter there.
-        parent.transform.Translate(diff * UnityEngine.Time.deltaTime * (float)crewmembers.getCrewmemberSpeed(crewID));
+        parent.transform.Translate(diff * Time.deltaTime * crewmembers.getCrewmemberSpeed(crewID));
     }
     
     /// <summary>
@@ -121,8 +121,6 @@ public class Attack : MonoBehaviour
             Bail();
             return;
         }
-        Transform parentChild = parent.transform.Find("body");
-        CircleCollider2D thisCircle = parentChild.GetComponent<CircleCollider2D>();
         // The key is the parent's name parsed as an int, so every crew member's GameObject name
         // must be its numeric ID.
         target = GameObject.Find(crewAttackEnemy[Int32.Parse(parent.gameObject.name)]);
@@ -130,7 +128,6 @@ public class Attack : MonoBehaviour
             Bail();
             return;
         }
-        CapsuleCollider2D targetCapsule = target.GetComponent<CapsuleCollider2D>();
         Vector3 pos1 = parent.transform.position;
         Vector3 pos2 = target.transform.position;
 
@@ -175,7 +172,7 @@ public class Attack : MonoBehaviour
         Vector2 position = parent.transform.Find("body").transform.position;
         // The body is placed just behind the head relative to facing. For direction 1 that is
         // head.x - 0.12; for -1 it is head.x + 0.16.
-        position.x = parent.transform.Find("head").transform.position.x + 0.02f + 0.14f * direction * -1;;
+        position.x = parent.transform.Find("head").transform.position.x + 0.02f + 0.14f * direction * -1;
         parent.transform.Find("body").transform.position = new Vector2(position.x, position.y);
 
         GameObject weaponVisual = parent.transform.Find("item").transform.Find("image").gameObject;
@@ -192,7 +189,7 @@ public class Attack : MonoBehaviour
         weaponVisual.transform.rotation = Quaternion.Euler(0, 0, crewmember.Inventory[activeIndex].Rotation * direction);
 
         Vector2 bodyPosition = parent.transform.Find("body").gameObject.transform.position;
-        weaponPos = new Vector2(bodyPosition.x + (float)(direction*1), bodyPosition.y + (float)(-.25));
+        weaponPos = new Vector2(bodyPosition.x + direction, bodyPosition.y - .25f);
         parent.transform.Find("item").transform.Find("image").transform.position = new Vector2(weaponPos.x, weaponPos.y);
         moveCrewmemberToTargetPosition(parent.transform.position , targetPosition);
     }
@@ -265,7 +262,6 @@ public class Attack : MonoBehaviour
     /// </summary>
     public void RenderAttack(){
         Weapon w = parent.transform.Find("item").transform.Find("image").GetComponent<Weapon>();
-        CharacterController characterObj = parent.gameObject.GetComponent<CharacterController>();
         Inventory inventory = GameObject.Find("GameController").gameObject.GetComponent<Inventory>();
         int activeIndex = inventory.getActiveLocationIndex(Int32.Parse(parent.gameObject.name));
         itemHeldByParent = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers[Int32.Parse(parent.gameObject.name)].Inventory[activeIndex];

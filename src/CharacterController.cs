@@ -67,8 +67,6 @@ public class CharacterController : MonoBehaviour
         weapon.transform.Find("image").GetComponent<Weapon>().passParentToWeapon(parent);
         body.GetComponent<Follow>().passParentToFollow(parent);
         body.GetComponent<Attack>().passParentToAttack(parent);
-        // indexInOrder is computed here but not read anywhere in this method.
-        int indexInOrder = Array.IndexOf(GameObject.Find("GameController").GetComponent<GameController>().followingOrder,c.ID);
         
         // Sets animator to body
         animator = parent.transform.Find("body").gameObject.GetComponent<Animator>();
@@ -364,7 +362,7 @@ public class CharacterController : MonoBehaviour
                     // of "2-1", and the reverse. The localPosition of the far trigger is written
                     // as a world position, so the two only agree if that trigger has no offset
                     // parent.
-                    Vector3 targetLocation = GameObject.Find("2-1").transform.localPosition; ;
+                    Vector3 targetLocation = GameObject.Find("2-1").transform.localPosition;
                     int numCrewmembers = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
                     for (int i = 0; i < numCrewmembers; i++)
                     {
@@ -401,7 +399,7 @@ public class CharacterController : MonoBehaviour
                 }
                 if (collision.gameObject.name == "3-2")
                 {
-                    Vector3 targetLocation = GameObject.Find("2-3").transform.localPosition; ;
+                    Vector3 targetLocation = GameObject.Find("2-3").transform.localPosition;
                     int numCrewmembers = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
                     for (int i = 0; i < numCrewmembers; i++)
                     {

@@ -32,7 +32,7 @@ public class CrewmemberSpawn : MonoBehaviour
             // Scene objects must be named "0", "1", ... matching the CharacterBank index; a
             // missing name makes Find return null and this line throws.
             GameObject.Find("" + i).transform.Find("item").transform.Find("image").GetComponent<Weapon>().passParentToWeapon(GameObject.Find("" + i));
-            GameObject.Find("" + i).GetComponent<CharacterController>().moveSpeed = (float) GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmemberSpeed(i);
+            GameObject.Find("" + i).GetComponent<CharacterController>().moveSpeed = GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmemberSpeed(i);
         }
 
         // spawn crewmember

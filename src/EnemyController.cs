@@ -261,7 +261,7 @@ public class EnemyController : MonoBehaviour
             {
                 return null;
             }
-            var randomIndex = UnityEngine.Random.Range(0, possibleWeapons.Count);
+            var randomIndex = Random.Range(0, possibleWeapons.Count);
             return possibleWeapons[randomIndex];
         }
 
@@ -287,7 +287,7 @@ public class EnemyController : MonoBehaviour
             {
                 return null;
             }
-            var randomIndex = UnityEngine.Random.Range(0, possibleCloth.Count);
+            var randomIndex = Random.Range(0, possibleCloth.Count);
             return possibleCloth[randomIndex];
         }
 

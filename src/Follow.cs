@@ -48,7 +48,7 @@ public class Follow : MonoBehaviour
         // Animator starts off so the idle sprite shows until FixedUpdate finds the member outside
         // its leader's trigger.
         animator.enabled = false;
-        speed = (float)GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmemberSpeed(c.ID);
+        speed = GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmemberSpeed(c.ID);
     }
     
 
@@ -231,7 +231,6 @@ public class Follow : MonoBehaviour
 
                     //update following order
                     int[] f = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
-                    List<Character> cs = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers;
                         
                     
                     // Relinks every follower to its predecessor; an order of 0 or 1 entries skips
@@ -277,7 +276,6 @@ public class Follow : MonoBehaviour
 
                     //update following order
                     int[] f = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
-                    List<Character> cs = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers;
                         
                     
                     for (int i = 0; i < f.Length-1; i++)

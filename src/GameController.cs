@@ -349,7 +349,7 @@ public class GameController : MonoBehaviour
         // the old one this frame.
         GameObject newCam = Instantiate(oldCam, GameObject.Find(newCrememberChosenID.ToString()).gameObject.transform);
         // Scale of one third is assumed to offset the crewmember's own scale.
-        newCam.transform.localScale = new Vector3((float)(1f/3f), (float)(1f/3f), 1f);
+        newCam.transform.localScale = new Vector3(1f/3f, 1f/3f, 1f);
         Destroy(oldCam);
         newCam.name = "cam";
         currentCrewmember = newCrememberChosenID;

@@ -48,21 +48,16 @@ public class SettingsMenu : MonoBehaviour
 
         // update all the KeyCodes to the Captain's keys
         // up = 0
-        KeyCode temp = GameObject.Find("0").GetComponent<CharacterController>().controls[0];
         // These copies are only read from this array; changing a slot here does not by itself
         // change the CharacterController or Weapon binding.
         controls[0] = GameObject.Find("0").GetComponent<CharacterController>().controls[0];
         // right = 1
-        temp = GameObject.Find("0").GetComponent<CharacterController>().controls[1];
         controls[1] = GameObject.Find("0").GetComponent<CharacterController>().controls[1];
         // down = 2
-        temp = GameObject.Find("0").GetComponent<CharacterController>().controls[2];
         controls[2] = GameObject.Find("0").GetComponent<CharacterController>().controls[2];
         // left = 3
-        temp = GameObject.Find("0").GetComponent<CharacterController>().controls[3];
         controls[3] = GameObject.Find("0").GetComponent<CharacterController>().controls[3];
         // attack = 4
-        temp = GameObject.Find("0").transform.Find("item").transform.Find("image").GetComponent<Weapon>().attackButton;
         controls[4] = GameObject.Find("0").transform.Find("item").transform.Find("image").GetComponent<Weapon>().attackButton;
     }
 

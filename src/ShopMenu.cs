@@ -36,10 +36,10 @@ public class ShopMenu : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        numCoins.text = "x" + UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
+        numCoins.text = "x" + GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
         
         //sets the hud to inactive
-        UnityEngine.GameObject.Find("cam").transform.Find("HUD").gameObject.SetActive(false);
+        GameObject.Find("cam").transform.Find("HUD").gameObject.SetActive(false);
 
         //this function checks to see if the player has already purchased any items and will change the text to sold out accordingly if they do
         checkIfItemsAreSold();
@@ -51,43 +51,43 @@ public class ShopMenu : MonoBehaviour
     /// </summary>
     public void checkIfItemsAreSold()
     {
-        if(UnityEngine.GameObject.Find("GameController").GetComponent<ClothingBank>().hats[7].Unlocked == true)
+        if(GameObject.Find("GameController").GetComponent<ClothingBank>().hats[7].Unlocked == true)
         {
-            BlueToque.gameObject.GetComponent<SpriteRenderer>().material = UnityEngine.Resources.Load("ui/Grayscale",
+            BlueToque.gameObject.GetComponent<SpriteRenderer>().material = Resources.Load("ui/Grayscale",
                                                                                     typeof(Material)) as Material;
             BlueToquePricetag.gameObject.SetActive(false);
             BlueToqueSOLD.gameObject.SetActive(true);
         }
-        if(UnityEngine.GameObject.Find("GameController").GetComponent<ClothingBank>().faces[6].Unlocked == true)
+        if(GameObject.Find("GameController").GetComponent<ClothingBank>().faces[6].Unlocked == true)
         {
-            GuyFawkesMask.gameObject.GetComponent<SpriteRenderer>().material = UnityEngine.Resources.Load("ui/Grayscale",
+            GuyFawkesMask.gameObject.GetComponent<SpriteRenderer>().material = Resources.Load("ui/Grayscale",
                                                                                     typeof(Material)) as Material;
             GuyFawkesPricetag.gameObject.SetActive(false);
             GuyFawkesSOLD.gameObject.SetActive(true);
         }
         // 15 is the slot cap. Any higher count is clamped back to 15 here, and the button is then
         // shown as sold out.
-        if(UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory >= 15)
+        if(GameObject.Find("GameController").GetComponent<GameController>().numShipInventory >= 15)
         {
-            UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory = 15;
-            purchaseBtn.gameObject.GetComponent<SpriteRenderer>().material = UnityEngine.Resources.Load("ui/Grayscale",
+            GameObject.Find("GameController").GetComponent<GameController>().numShipInventory = 15;
+            purchaseBtn.gameObject.GetComponent<SpriteRenderer>().material = Resources.Load("ui/Grayscale",
                                                                                     typeof(Material)) as Material;
             numShipInventory.text = "MAX";
             shipInventoryCurrentPrice.text = "SOLD OUT";
         }
         else
         {
-            int numShipInventory_temp = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
+            int numShipInventory_temp = GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
             numShipInventory.text = "x" + (numShipInventory_temp + 1).ToString();
             // Slot price is 15 times the slot number being bought. With 3 slots owned the next one
             // is the 4th, so it costs 15 * 4 = 60. ClickBuyShipInventory uses the same formula, so
             // the two must change together.
-            int round = Mathf.RoundToInt(15.0f * (float)(numShipInventory_temp + 1));
+            int round = Mathf.RoundToInt(15.0f * (numShipInventory_temp + 1));
             shipInventoryCurrentPrice.text = "Price: " + round.ToString();
         }
-        if(UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().CrewmemberPurchased == true)
+        if(GameObject.Find("GameController").GetComponent<GameController>().CrewmemberPurchased == true)
         {
-            crewmemberObject.gameObject.GetComponent<SpriteRenderer>().material = UnityEngine.Resources.Load("ui/Grayscale",
+            crewmemberObject.gameObject.GetComponent<SpriteRenderer>().material = Resources.Load("ui/Grayscale",
                                                                                     typeof(Material)) as Material;
             crewmemberPricetag.gameObject.SetActive(false);
             crewmemberSOLD.gameObject.SetActive(true);
@@ -96,15 +96,15 @@ public class ShopMenu : MonoBehaviour
 
     public void ClickToque()
     {
-        if (UnityEngine.GameObject.Find("GameController").GetComponent<ClothingBank>().hats[7].Unlocked == false)
+        if (GameObject.Find("GameController").GetComponent<ClothingBank>().hats[7].Unlocked == false)
         {
-            if(UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold >= 150)
+            if(GameObject.Find("GameController").GetComponent<GameController>().Gold >= 150)
             {
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().takeMoney(150);
-                numCoins.text = "x" + UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
-                UnityEngine.GameObject.Find("GameController").GetComponent<ClothingBank>().hats[7].Unlocked = true;
+                GameObject.Find("GameController").GetComponent<GameController>().takeMoney(150);
+                numCoins.text = "x" + GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
+                GameObject.Find("GameController").GetComponent<ClothingBank>().hats[7].Unlocked = true;
 
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().ToquePurchased = true;
+                GameObject.Find("GameController").GetComponent<GameController>().ToquePurchased = true;
                 PlayerPrefs.SetInt("ToquePurchased", 1);
 
                 checkIfItemsAreSold();
@@ -122,15 +122,15 @@ public class ShopMenu : MonoBehaviour
 
     public void ClickGuyFawkesMask()
     {
-        if (UnityEngine.GameObject.Find("GameController").GetComponent<ClothingBank>().faces[6].Unlocked == false)
+        if (GameObject.Find("GameController").GetComponent<ClothingBank>().faces[6].Unlocked == false)
         {
-            if(UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold >= 150)
+            if(GameObject.Find("GameController").GetComponent<GameController>().Gold >= 150)
             {
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().takeMoney(150);
-                numCoins.text = "x" + UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
-                UnityEngine.GameObject.Find("GameController").GetComponent<ClothingBank>().faces[6].Unlocked = true;
+                GameObject.Find("GameController").GetComponent<GameController>().takeMoney(150);
+                numCoins.text = "x" + GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
+                GameObject.Find("GameController").GetComponent<ClothingBank>().faces[6].Unlocked = true;
 
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().GuyFawkesMaskPurchased = true;
+                GameObject.Find("GameController").GetComponent<GameController>().GuyFawkesMaskPurchased = true;
                 PlayerPrefs.SetInt("GuyFawkesMaskPurchased", 1);
                 checkIfItemsAreSold();
             }
@@ -151,19 +151,19 @@ public class ShopMenu : MonoBehaviour
         // missing key reads as 0, so a fresh save can buy the crewmember.
         if (PlayerPrefs.GetInt("CrewmemberPurchased") == 0)
         {
-            if(UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold >= 300)
+            if(GameObject.Find("GameController").GetComponent<GameController>().Gold >= 300)
             {
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().takeMoney(300);
-                numCoins.text = "x" + UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
+                GameObject.Find("GameController").GetComponent<GameController>().takeMoney(300);
+                numCoins.text = "x" + GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
 
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().CrewmemberPurchased = true;
+                GameObject.Find("GameController").GetComponent<GameController>().CrewmemberPurchased = true;
                 PlayerPrefs.SetInt("CrewmemberPurchased", 1);
 
-                ClothingBank _CBank = UnityEngine.GameObject.Find("GameController").GetComponent<ClothingBank>();
-                ItemBank _IBank = UnityEngine.GameObject.Find("GameController").GetComponent<ItemBank>();
+                ClothingBank _CBank = GameObject.Find("GameController").GetComponent<ClothingBank>();
+                ItemBank _IBank = GameObject.Find("GameController").GetComponent<ItemBank>();
                 // The new character's ID is the crew count before it is added. With 2 crew, the
                 // new member gets ID 2, which matches the name lookups by index used elsewhere.
-                int _charCount = UnityEngine.GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
+                int _charCount = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
 
                 bool active = false;
                 bool alive = true;
@@ -185,8 +185,8 @@ public class ShopMenu : MonoBehaviour
                     face, body, weapon, consumables);
 
                 // The character is added to the bank before reloadCrewmembers is called with it.
-                UnityEngine.GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Add(character);
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().reloadCrewmembers(character);
+                GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Add(character);
+                GameObject.Find("GameController").GetComponent<GameController>().reloadCrewmembers(character);
                 
                 checkIfItemsAreSold();
             }
@@ -207,22 +207,22 @@ public class ShopMenu : MonoBehaviour
     /// </summary>
     public void ClickBuyShipInventory()
     {
-        int numShipInventory_temp = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
+        int numShipInventory_temp = GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
         if (numShipInventory_temp < 15)
         {
             int shipUpgradeCost = Mathf.RoundToInt(15.0f * (numShipInventory_temp + 1));
-            if (UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold >= shipUpgradeCost)
+            if (GameObject.Find("GameController").GetComponent<GameController>().Gold >= shipUpgradeCost)
             {
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().takeMoney(shipUpgradeCost);
-                numCoins.text = "x" + UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
+                GameObject.Find("GameController").GetComponent<GameController>().takeMoney(shipUpgradeCost);
+                numCoins.text = "x" + GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
                 // The placeholder's name must stay "nothing". The bomb and rum purchases only fill
                 // slots that carry this name.
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().shipInventory.Add(new Item("",
+                GameObject.Find("GameController").GetComponent<GameController>().shipInventory.Add(new Item("",
                     "nothing", 0, 0, false, 0, 0, 0, 0, 0, new int[] { }));
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory += 1;
+                GameObject.Find("GameController").GetComponent<GameController>().numShipInventory += 1;
                 // The count is re-read after the increment, so the label and price shown are for
                 // the next slot. Buying slot 4 at 60 then shows slot 5 at 75.
-                numShipInventory_temp = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
+                numShipInventory_temp = GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
 
                 numShipInventory.text = "x" + (numShipInventory_temp + 1).ToString();
                 shipUpgradeCost = Mathf.RoundToInt(15.0f * (numShipInventory_temp + 1));
@@ -235,8 +235,8 @@ public class ShopMenu : MonoBehaviour
         }
         else
         {
-            UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory = 15;
-            purchaseBtn.gameObject.GetComponent<SpriteRenderer>().material = UnityEngine.Resources.Load("ui/Grayscale",
+            GameObject.Find("GameController").GetComponent<GameController>().numShipInventory = 15;
+            purchaseBtn.gameObject.GetComponent<SpriteRenderer>().material = Resources.Load("ui/Grayscale",
                                                                                     typeof(Material)) as Material;
             numShipInventory.text = "MAX";
             shipInventoryCurrentPrice.text = "SOLD OUT";
@@ -245,7 +245,7 @@ public class ShopMenu : MonoBehaviour
         // next click.
         if(numShipInventory_temp == 15)
         {
-            purchaseBtn.gameObject.GetComponent<SpriteRenderer>().material = UnityEngine.Resources.Load("ui/Grayscale",
+            purchaseBtn.gameObject.GetComponent<SpriteRenderer>().material = Resources.Load("ui/Grayscale",
                                                                                     typeof(Material)) as Material;
             numShipInventory.text = "MAX";
             shipInventoryCurrentPrice.text = "SOLD OUT";
@@ -259,22 +259,22 @@ public class ShopMenu : MonoBehaviour
     /// </summary>
     public void ClickBomb()
     {
-        if (UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold >= 25)
+        if (GameObject.Find("GameController").GetComponent<GameController>().Gold >= 25)
         {
-            int shipInventorySize = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().shipInventory.Count;
-            int numShipInventory = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
+            int shipInventorySize = GameObject.Find("GameController").GetComponent<GameController>().shipInventory.Count;
+            int numShipInventory = GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
             Debug.Log("shipInventorySize: " + shipInventorySize.ToString());
             Debug.Log("numShipInventory: " + numShipInventory.ToString());
             // FindIndex returns -1 when no slot is named "nothing", which covers both a full
             // inventory and one with no slots at all.
-            int emptySpotInd = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().shipInventory.FindIndex(item => item.Name == "nothing");
+            int emptySpotInd = GameObject.Find("GameController").GetComponent<GameController>().shipInventory.FindIndex(item => item.Name == "nothing");
             if (emptySpotInd != -1)
             {
                 StartCoroutine(AddedToShipInventory());
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().takeMoney(25);
-                numCoins.text = "x" + UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
+                GameObject.Find("GameController").GetComponent<GameController>().takeMoney(25);
+                numCoins.text = "x" + GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
 
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().shipInventory[emptySpotInd] =
+                GameObject.Find("GameController").GetComponent<GameController>().shipInventory[emptySpotInd] =
                     new Item("other", "bomb", 0.0f, 0.0f, false, 0, 0.0f, 0.0f, 0.0f, 1.0f, new int[] { 0 });
             }
             else
@@ -293,20 +293,20 @@ public class ShopMenu : MonoBehaviour
     /// </summary>
     public void ClickRum()
     {
-        if(UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold >= 25)
+        if(GameObject.Find("GameController").GetComponent<GameController>().Gold >= 25)
         {
-            int shipInventorySize = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().shipInventory.Count;
-            int numShipInventory = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
+            int shipInventorySize = GameObject.Find("GameController").GetComponent<GameController>().shipInventory.Count;
+            int numShipInventory = GameObject.Find("GameController").GetComponent<GameController>().numShipInventory;
             Debug.Log("shipInventorySize: " + shipInventorySize.ToString());
             Debug.Log("numShipInventory: " + numShipInventory.ToString());
-            int emptySpotInd = UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().shipInventory.FindIndex(item => item.Name == "nothing");
+            int emptySpotInd = GameObject.Find("GameController").GetComponent<GameController>().shipInventory.FindIndex(item => item.Name == "nothing");
             if (emptySpotInd != -1)
             {
                 StartCoroutine(AddedToShipInventory());
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().takeMoney(25);
-                numCoins.text = "x" + UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
+                GameObject.Find("GameController").GetComponent<GameController>().takeMoney(25);
+                numCoins.text = "x" + GameObject.Find("GameController").GetComponent<GameController>().Gold.ToString();
 
-                UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().shipInventory[emptySpotInd] =
+                GameObject.Find("GameController").GetComponent<GameController>().shipInventory[emptySpotInd] =
                     new Item("other", "rum", 0.0f, 0.5f, false, 0, 0.0f, 0.0f, 0.0f, 1.0f, new int[] { 0 });
             }
             else
@@ -326,9 +326,9 @@ public class ShopMenu : MonoBehaviour
     /// </summary>
     public void ClickExit()
     {
-        UnityEngine.GameObject.Find("GameController").GetComponent<GameController>().showCrewmemberHealth();
-        UnityEngine.GameObject.Find("cam").transform.Find("HUD").gameObject.SetActive(true);
-        UnityEngine.GameObject.Find("0").GetComponent<CharacterController>().unhideCrewmembers();
+        GameObject.Find("GameController").GetComponent<GameController>().showCrewmemberHealth();
+        GameObject.Find("cam").transform.Find("HUD").gameObject.SetActive(true);
+        GameObject.Find("0").GetComponent<CharacterController>().unhideCrewmembers();
         SceneManager.LoadScene("PirateIsland");
     }
 

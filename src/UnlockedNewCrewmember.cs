@@ -82,8 +82,6 @@ public class UnlockedNewCrewmember : MonoBehaviour
         GameObject.Find("GameController").GetComponent<Health>().redrawIconsAlive();
         // Crewmate 0 becomes the lead again before the hub loads.
         GameObject.Find("GameController").GetComponent<CharacterBank>().updateLeadCrewmember(0);
-        _ = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
-        _ = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers;
         GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank.Clear();
         GameObject.Find("cam").transform.Find("HUD").GetComponent<UpdateLeadCrewmember>().settingsActive = false;
         GameObject.Find("0").GetComponent<CharacterController>().enabled = true;

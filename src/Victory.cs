@@ -94,8 +94,6 @@ public class Victory : MonoBehaviour
         GameObject.Find("GameController").GetComponent<Health>().redrawIconsAlive();
         // The lead returns to crewmate 0 before the scene change.
         GameObject.Find("GameController").GetComponent<CharacterBank>().updateLeadCrewmember(0);
-        _ = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
-        _ = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers;
         GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank.Clear();
         GameObject.Find("cam").transform.Find("HUD").GetComponent<UpdateLeadCrewmember>().settingsActive = false;
         GameObject.Find("0").GetComponent<CharacterController>().enabled = true;

@@ -64,21 +64,21 @@ public class OpenWithKey : MonoBehaviour
                                 bool isLead = false;
                                 bool isAlive = true;
                                 double currentHealth = 100;
-                                double fatigue = 0;
-                                double fatigueDegradationRate = 5;
                                 double attack = 0;
-                                double defense = 0;
+                                double defense = 5;
+                                double agility = 0;
+                                double luck = 0;
                                 Clothing hat = clothingBank.getHat(0);
                                 Clothing face = clothingBank.getFace(0);
                                 Clothing body = clothingBank.getBody(1);
-                                int xp = 0;
+                                int head = 0;
                                 List<Item> inv = new List<Item>();
                                 inv.Add(itemBank.getItem(0));
 
-                                Character rara = new Character(newCrewmemberIndex, isLead, isAlive, currentHealth, fatigue, fatigueDegradationRate, attack, defense, 
-                                                                    hat, face, body, xp, inv);
-                                GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Add(rara);
-                                GameObject.Find("GameController").GetComponent<GameController>().reloadCrewmembers(rara);
+                                Character newCrewmember = new Character(newCrewmemberIndex, isLead, isAlive, currentHealth, attack, defense, agility, luck, 
+                                                                    hat, face, body, head, inv);
+                                GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Add(newCrewmember);
+                                GameObject.Find("GameController").GetComponent<GameController>().reloadCrewmembers(newCrewmember);
                             }
 
                             // Set before the checks below so a second key found by the outer loop

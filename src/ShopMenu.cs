@@ -159,11 +159,11 @@ public class ShopMenu : MonoBehaviour
                 GameObject.Find("GameController").GetComponent<GameController>().CrewmemberPurchased = true;
                 PlayerPrefs.SetInt("CrewmemberPurchased", 1);
 
-                ClothingBank _CBank = GameObject.Find("GameController").GetComponent<ClothingBank>();
-                ItemBank _IBank = GameObject.Find("GameController").GetComponent<ItemBank>();
+                ClothingBank clothingBank = GameObject.Find("GameController").GetComponent<ClothingBank>();
+                ItemBank itemBank = GameObject.Find("GameController").GetComponent<ItemBank>();
                 // The new character's ID is the crew count before it is added. With 2 crew, the
                 // new member gets ID 2, which matches the name lookups by index used elsewhere.
-                int _charCount = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
+                int newCrewmemberIndex = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
 
                 bool active = false;
                 bool alive = true;
@@ -172,17 +172,17 @@ public class ShopMenu : MonoBehaviour
                 double defense = 5;
                 double agility = 0;
                 double luck = 0;
-                Clothing hat = _CBank.getHat(0);
-                Clothing face = _CBank.getFace(0);
-                Clothing body = _CBank.getBody(0);
-                int weapon = 0;
-                List<Item> consumables = new List<Item>();
-                consumables.Add(_IBank.getItem(0));
+                Clothing hat = clothingBank.getHat(0);
+                Clothing face = clothingBank.getFace(0);
+                Clothing body = clothingBank.getBody(0);
+                int head = 0;
+                List<Item> inventory = new List<Item>();
+                inventory.Add(itemBank.getItem(0));
 
-                Character character = new Character(_charCount, active, alive, 
+                Character character = new Character(newCrewmemberIndex, active, alive, 
                     health, attack, defense, 
                     agility, luck, hat, 
-                    face, body, weapon, consumables);
+                    face, body, head, inventory);
 
                 // The character is added to the bank before reloadCrewmembers is called with it.
                 GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Add(character);

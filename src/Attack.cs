@@ -261,7 +261,7 @@ public class Attack : MonoBehaviour
     /// "ranged" or "melee" start nothing.
     /// </summary>
     public void RenderAttack(){
-        Weapon w = parent.transform.Find("item").transform.Find("image").GetComponent<Weapon>();
+        Weapon weapon = parent.transform.Find("item").transform.Find("image").GetComponent<Weapon>();
         Inventory inventory = GameObject.Find("GameController").gameObject.GetComponent<Inventory>();
         int activeIndex = inventory.getActiveLocationIndex(Int32.Parse(parent.gameObject.name));
         itemHeldByParent = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers[Int32.Parse(parent.gameObject.name)].Inventory[activeIndex];
@@ -270,7 +270,7 @@ public class Attack : MonoBehaviour
         }else if(itemHeldByParent.Type == "melee"){
             // Melee damage is copied to the Weapon before swinging so that hits use the current
             // item's damage.
-            w.meleeDamage = itemHeldByParent.Damage;
+            weapon.meleeDamage = itemHeldByParent.Damage;
             meleeAttack = StartCoroutine(CustomMeleeAttack());
         }
     }

@@ -18,8 +18,8 @@ public class CrewmemberSpawn : MonoBehaviour
         GameObject.Find("cam").transform.Find("HUD").transform.Find("Health").gameObject.SetActive(true);
 
         // add sword to any crewmember that doesn't have item
-        int num = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
-        for (int i = 0; i < num; i++) {
+        int numCrewmembers = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
+        for (int i = 0; i < numCrewmembers; i++) {
             // Only empty inventories get the starter sword, so returning crewmembers keep what
             // they already carry.
             if (GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmember(i).Inventory.Count == 0) {
@@ -28,7 +28,7 @@ public class CrewmemberSpawn : MonoBehaviour
         }
 
         // pass parent GameObject to weapon
-        for (int i = 0; i < num; i++) {
+        for (int i = 0; i < numCrewmembers; i++) {
             // Scene objects must be named "0", "1", ... matching the CharacterBank index; a
             // missing name makes Find return null and this line throws.
             GameObject.Find("" + i).transform.Find("item").transform.Find("image").GetComponent<Weapon>().passParentToWeapon(GameObject.Find("" + i));
@@ -36,11 +36,11 @@ public class CrewmemberSpawn : MonoBehaviour
         }
 
         // spawn crewmember
-        Vector3 trans = GameObject.Find("crewmemberSpawner").transform.localPosition;
-        for (int i = 0; i < num; i++) {
+        Vector3 spawnPosition = GameObject.Find("crewmemberSpawner").transform.localPosition;
+        for (int i = 0; i < numCrewmembers; i++) {
             // All crewmembers are placed on the same point, the spawner's local position used as a
             // world position.
-            GameObject.Find("" + i).transform.position = trans;
+            GameObject.Find("" + i).transform.position = spawnPosition;
         }
 
         // pirate scene islands

@@ -59,17 +59,17 @@ public class Follow : MonoBehaviour
     /// </summary>
     public void determineFollowingID()
     {
-        int[] f = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
-        int idx = System.Array.IndexOf(f, c.ID);
+        int[] followingOrder = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
+        int idx = System.Array.IndexOf(followingOrder, c.ID);
 
         if (idx>0)
         {
-            followingID = f[idx - 1];
+            followingID = followingOrder[idx - 1];
             followingName = followingID.ToString();
         }
-        if (f.Length==1)
+        if (followingOrder.Length==1)
         {
-            followingID = f[0];
+            followingID = followingOrder[0];
             followingName = followingID.ToString();
         }
     }
@@ -93,10 +93,10 @@ public class Follow : MonoBehaviour
             parent.transform.Find("item").transform.Find("image").gameObject.GetComponent<Weapon>().enabled = false;
             
             //if crewmember already attacking, keep them attacking and animated
-            Dictionary<int, string> x = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
+            Dictionary<int, string> attackBank = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
             // A member already listed in the attack bank is switched straight into attack mode,
             // with the follow animator off and attacking set so FixedUpdate stops moving it.
-            if (x.ContainsKey(c.ID))
+            if (attackBank.ContainsKey(c.ID))
             {
                 //keep attack animation running
 
@@ -109,7 +109,7 @@ public class Follow : MonoBehaviour
 
                 body.GetComponent<Attack>().activeLocationIndex = GameObject.Find("GameController").GetComponent<Inventory>().getActiveLocationIndex(c.ID);
                 body.GetComponent<Attack>().passParentToAttack(parent);
-                body.GetComponent<Attack>().passTargetToAttack(GameObject.Find(x[c.ID]));
+                body.GetComponent<Attack>().passTargetToAttack(GameObject.Find(attackBank[c.ID]));
                 
             }
         }
@@ -135,12 +135,12 @@ public class Follow : MonoBehaviour
     /// </summary>
     private bool checkCrewmemberAttackEnemyBank(int crewmemberID, string enemyName)
     {
-        Dictionary<int, string> x = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
-        if (x.ContainsKey(c.ID))
+        Dictionary<int, string> attackBank = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
+        if (attackBank.ContainsKey(c.ID))
         {
             return true;
         }
-        if (x.ContainsValue(enemyName))
+        if (attackBank.ContainsValue(enemyName))
         {
             return true;
         }
@@ -156,7 +156,7 @@ public class Follow : MonoBehaviour
     {
         //1 - Current inventory weapon
         //2 - Each crewmember slot for first available weapon
-        List<Item> f = GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmember(cid).Inventory;
+        List<Item> inventory = GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmember(cid).Inventory;
 
         if (GameObject.Find("GameController").GetComponent<GameController>().followingOrder.Length > 0)
         {
@@ -175,9 +175,9 @@ public class Follow : MonoBehaviour
                 else
                 {
                     //otherwise update current inventory and return true
-                    for (int i = 0; i < f.Count; i++)
+                    for (int i = 0; i < inventory.Count; i++)
                     {
-                        if (f[i].Type == "melee" || f[i].Type == "ranged")
+                        if (inventory[i].Type == "melee" || inventory[i].Type == "ranged")
                         {
                             GameObject.Find("GameController").GetComponent<Inventory>().activeLocations[cid] = i;
                             GameObject.Find("GameController").GetComponent<Inventory>().updateFollowCrewmemberItem(cid);
@@ -206,22 +206,22 @@ public class Follow : MonoBehaviour
 
             if (collision.CompareTag("Enemy")) //Collided with enemy
             {
-                string en = collision.gameObject.name;
+                string enemyName = collision.gameObject.name;
                 // Both checks run before determineFollowingID, so the weapon lookup still sees
                 // this member's old place in the order.
-                bool a = checkCrewmemberAttackEnemyBank(c.ID, en);
+                bool inAttackBank = checkCrewmemberAttackEnemyBank(c.ID, enemyName);
                 bool inventoryCheck = checkCrewmemberHasWeapon(c.ID);
                 
                 determineFollowingID();
                 // The currently controlled member never breaks off, and an empty inventory blocks
                 // attacking even though the weapon check passed.
-                if (inventoryCheck && a==false && c.ID != GameObject.Find("GameController").GetComponent<Inventory>().currentCrewmember && c.Inventory.Count != 0)
+                if (inventoryCheck && inAttackBank==false && c.ID != GameObject.Find("GameController").GetComponent<Inventory>().currentCrewmember && c.Inventory.Count != 0)
                 {   
                     //if that enemy isn't already being attacked
-                    Dictionary<int, string> x = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
+                    Dictionary<int, string> attackBank = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
                     // Dictionary.Add throws on a duplicate key; the bank check above keeps this ID
                     // from being added twice.
-                    x.Add(c.ID, en); //add crewmember and enemy-to-attack to bank
+                    attackBank.Add(c.ID, enemyName); //add crewmember and enemy-to-attack to bank
 
                     // Removal has to happen before relinking so the member behind gets the one
                     // ahead of the attacker as its new target, closing the gap.
@@ -230,23 +230,23 @@ public class Follow : MonoBehaviour
                     updateDisabledScripts();
 
                     //update following order
-                    int[] f = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
+                    int[] followingOrder = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
                         
                     
                     // Relinks every follower to its predecessor; an order of 0 or 1 entries skips
                     // the loop.
-                    for (int i = 0; i < f.Length-1; i++)
+                    for (int i = 0; i < followingOrder.Length-1; i++)
                     {
-                        GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingID = f[i];
-                        GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingName = f[i].ToString();
-                        if (x.ContainsKey(f[i + 1]) == false) //if they will not be attacking, then recheck their collsiers
+                        GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingID = followingOrder[i];
+                        GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingName = followingOrder[i].ToString();
+                        if (attackBank.ContainsKey(followingOrder[i + 1]) == false) //if they will not be attacking, then recheck their collsiers
                         {
-                            CircleCollider2D b = GameObject.Find(f[i].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
-                            CircleCollider2D b2 = GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
+                            CircleCollider2D b = GameObject.Find(followingOrder[i].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
+                            CircleCollider2D b2 = GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
                             // No exit event fires when a follow target changes, so touch is
                             // rechecked by hand to set isOutside and start walking toward the new
                             // target.
-                            GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().checkIfColliding(b, b2);
+                            GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().checkIfColliding(b, b2);
                         }
                     }
                 }
@@ -254,7 +254,7 @@ public class Follow : MonoBehaviour
 
             if (collision.CompareTag("Boss")) //Collided with boss
             {
-                string en = collision.gameObject.name;
+                string enemyName = collision.gameObject.name;
                 // Bosses take no enemy-taken check, so several members may attack the same boss;
                 // only a member already attacking is turned away below.
                 determineFollowingID();
@@ -263,30 +263,30 @@ public class Follow : MonoBehaviour
                 if (inventoryCheck && c.ID!=GameObject.Find("GameController").GetComponent<Inventory>().currentCrewmember 
                 && c.Inventory.Count!=0)
                 {
-                    Dictionary<int, string> x = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
-                    if (x.ContainsKey(c.ID))
+                    Dictionary<int, string> attackBank = GameObject.Find("GameController").GetComponent<GameController>().crewmemberAttackEnemyBank;
+                    if (attackBank.ContainsKey(c.ID))
                     {
                         return;
                     }
-                    x.Add(c.ID, en); //add crewmember and boss-to-attack to bank
+                    attackBank.Add(c.ID, enemyName); //add crewmember and boss-to-attack to bank
 
                     GameObject.Find("GameController").GetComponent<GameController>().removeFromFollowingOrder(c.ID); //remove from following order
                     determineFollowingID(); //update following order
                     updateDisabledScripts();
 
                     //update following order
-                    int[] f = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
+                    int[] followingOrder = GameObject.Find("GameController").GetComponent<GameController>().followingOrder;
                         
                     
-                    for (int i = 0; i < f.Length-1; i++)
+                    for (int i = 0; i < followingOrder.Length-1; i++)
                     {
-                        GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingID = f[i];
-                        GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingName = f[i].ToString();
-                        if (x.ContainsKey(f[i + 1]) == false) //if they will not be attacking, then recheck their collsiers
+                        GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingID = followingOrder[i];
+                        GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().followingName = followingOrder[i].ToString();
+                        if (attackBank.ContainsKey(followingOrder[i + 1]) == false) //if they will not be attacking, then recheck their collsiers
                         {
-                            CircleCollider2D b = GameObject.Find(f[i].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
-                            CircleCollider2D b2 = GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
-                            GameObject.Find(f[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().checkIfColliding(b, b2);
+                            CircleCollider2D b = GameObject.Find(followingOrder[i].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
+                            CircleCollider2D b2 = GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<CircleCollider2D>();
+                            GameObject.Find(followingOrder[i + 1].ToString()).transform.Find("body").GetComponent<Follow>().checkIfColliding(b, b2);
                         }
                     }
                 }
@@ -322,11 +322,11 @@ public class Follow : MonoBehaviour
         {
             if (isOutside)
             {
-                Vector3 f = GameObject.Find(followingName).transform.position;
-                Vector3 p = parent.transform.position;
+                Vector3 followedPosition = GameObject.Find(followingName).transform.position;
+                Vector3 position = parent.transform.position;
 
                 // Equal x counts as facing right.
-                if (f.x-p.x < 0)
+                if (followedPosition.x-position.x < 0)
                 {
                     direction = -1; //face left
                 }
@@ -380,7 +380,7 @@ public class Follow : MonoBehaviour
                 animator.SetBool("r_" + c.Body.Name, true);
                 // Lerp by a fraction of the remaining gap makes the member ease toward the leader:
                 // at speed 4 and deltaTime 0.02 it covers 4% of the gap each step.
-                parent.transform.position = Vector3.Lerp(p, f, Time.deltaTime * (speed / 2));
+                parent.transform.position = Vector3.Lerp(position, followedPosition, Time.deltaTime * (speed / 2));
             }
             else
             {

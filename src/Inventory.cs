@@ -203,11 +203,11 @@ public class Inventory : MonoBehaviour
 
         while(t<duration){
             // The lerp factor is t over the duration, so the item reaches endPos as the loop ends.
-            Vector3 test = Vector3.Lerp(pos, endPos, t / duration);
+            Vector3 position = Vector3.Lerp(pos, endPos, t / duration);
             // A parabola peaking at height 1 when t = 0.375 and back to the start height at t =
             // 0.75.
-            test.y = pos.y + height * (-Mathf.Pow(1 / (0.5f * duration) * t - 1, 2) + 1);
-            newItem.transform.position = test;
+            position.y = pos.y + height * (-Mathf.Pow(1 / (0.5f * duration) * t - 1, 2) + 1);
+            newItem.transform.position = position;
             
             t += Time.deltaTime;
             // Clamping stops a long frame from pushing t past 1.

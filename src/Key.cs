@@ -25,13 +25,13 @@ public class Key : MonoBehaviour
     }
 
     private void OnTriggerEnter2D(Collider2D collision) {
-        int num;
+        int cid;
         // Only a crewmate whose object name is its number and who holds fewer than 5 items can
         // take the key.
-        if(collision.CompareTag("Crewmember") && !alreadyClaimed && int.TryParse(collision.transform.name, out num) && GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmember(num).Inventory.Count < 5){
+        if(collision.CompareTag("Crewmember") && !alreadyClaimed && int.TryParse(collision.transform.name, out cid) && GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmember(cid).Inventory.Count < 5){
             alreadyClaimed = true;
             this.gameObject.GetComponent<PickUpSound>().PlayClip();
-            GameObject.Find("GameController").GetComponent<Inventory>().collectDroppedItem(num, key);
+            GameObject.Find("GameController").GetComponent<Inventory>().collectDroppedItem(cid, key);
             this.gameObject.AddComponent<AutoScaler>().scaleSpeed = -1f;
             // Disabled and claimed, so repeat triggers in the 1 s before destroy do nothing.
             this.enabled = false;

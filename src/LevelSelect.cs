@@ -50,16 +50,16 @@ public class LevelSelect : MonoBehaviour
         for(int i = 0; i < crewmembersCounter; i++){
             // Crewmember objects are found by name "0", "1", ... matching their bank index; a
             // missing object throws.
-            GameObject crewmemberPrefab = GameObject.Find((i).ToString());
+            GameObject crewmemberToRevive = GameObject.Find((i).ToString());
             GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers[i].Alive = true;
-            crewmemberPrefab.transform.Find("body").GetComponent<Follow>().passParentToFollow(crewmemberPrefab);
+            crewmemberToRevive.transform.Find("body").GetComponent<Follow>().passParentToFollow(crewmemberToRevive);
 
-            crewmemberPrefab.gameObject.SetActive(true);
-            crewmemberPrefab.transform.Find("item").gameObject.SetActive(true);
-            crewmemberPrefab.transform.Find("body").gameObject.SetActive(true);
-            crewmemberPrefab.transform.Find("head").gameObject.SetActive(true);
-            crewmemberPrefab.transform.Find("hat").gameObject.SetActive(true);
-            crewmemberPrefab.transform.Find("face").gameObject.SetActive(true);        
+            crewmemberToRevive.gameObject.SetActive(true);
+            crewmemberToRevive.transform.Find("item").gameObject.SetActive(true);
+            crewmemberToRevive.transform.Find("body").gameObject.SetActive(true);
+            crewmemberToRevive.transform.Find("head").gameObject.SetActive(true);
+            crewmemberToRevive.transform.Find("hat").gameObject.SetActive(true);
+            crewmemberToRevive.transform.Find("face").gameObject.SetActive(true);        
         }
         // render leadcrewmember borders
         GameObject.Find("GameController").GetComponent<CharacterBank>().updateLeadCrewmember(0);

@@ -7,11 +7,11 @@ public class Projectile : MonoBehaviour
 {
     Vector2 newPosition;
     bool shootIsCalled;
-    Item w;
+    Item weapon;
     int bulletOrder;
     int bulletNum;
 
-    int d;
+    int direction;
 
     float damage;
     public float getDamage
@@ -24,12 +24,12 @@ public class Projectile : MonoBehaviour
     /// </summary>
     public void Shoot(Item weapon, int degree, int num, int direction, float damage)
     {
-        w = weapon;
+        this.weapon = weapon;
         bulletOrder = degree;
         bulletNum = num;
         newPosition = transform.position;
         shootIsCalled = true;
-        d = direction;
+        this.direction = direction;
         this.damage = damage;
     }
     
@@ -43,18 +43,18 @@ public class Projectile : MonoBehaviour
                 // Horizontal speed is always 10 units per second; only the vertical drift differs
                 // by pattern.
                 case 0:
-                    newPosition.x += 10f * Time.deltaTime * d;
+                    newPosition.x += 10f * Time.deltaTime * direction;
                     break;
                 // Two-way: bullet 1 climbs and all others drop at 3.5 per second.
                 case 1:
                     if (bulletNum == 1)
                     {
-                        newPosition.x += 10f * Time.deltaTime * d;
+                        newPosition.x += 10f * Time.deltaTime * direction;
                         newPosition.y += 3.5f * Time.deltaTime;
                     }
                     else
                     {
-                        newPosition.x += 10f * Time.deltaTime * d;
+                        newPosition.x += 10f * Time.deltaTime * direction;
                         newPosition.y -= 3.5f * Time.deltaTime;
                     }
                     break;
@@ -63,17 +63,17 @@ public class Projectile : MonoBehaviour
                 case 2:
                     if (bulletNum == 1)
                     {
-                        newPosition.x += 10f * Time.deltaTime * d;
+                        newPosition.x += 10f * Time.deltaTime * direction;
                         newPosition.y += 2.5f * Time.deltaTime;
                     }
                     else if (bulletNum == 2)
                     {
-                        newPosition.x += 10f * Time.deltaTime * d;
+                        newPosition.x += 10f * Time.deltaTime * direction;
                         newPosition.y -= 2.5f * Time.deltaTime;
                     }
                     else
                     {
-                        newPosition.x += 10f * Time.deltaTime * d;
+                        newPosition.x += 10f * Time.deltaTime * direction;
                     }
                     break;
             }

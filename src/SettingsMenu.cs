@@ -68,31 +68,31 @@ public class SettingsMenu : MonoBehaviour
     void Update(){
         if (waitingForKeyboardInput){
             // mark which key has been clicked
-            int num;
+            int column;
             // An unknown label falls back to column 0 just for placing the highlight.
             switch(clicked){
                 case "UP":
-                num = 0;
+                column = 0;
                 break;
                 case "RIGHT":
-                num = 1;
+                column = 1;
                 break;
                 case "DOWN":
-                num = 2;
+                column = 2;
                 break;
                 case "LEFT":
-                num = 3;
+                column = 3;
                 break;
                 case "ATTACK":
-                num=4;
+                column=4;
                 break;
                 default:
-                num = 0;
+                column = 0;
                 break;
             }
             // The highlight steps 0.25 units per column from x 2.467. For example ATTACK (4) puts
             // it at 3.467.
-            controls_border_icon.transform.localPosition = new Vector3(2.467f + num * 0.25f, controls_border_icon.transform.localPosition.y, controls_border_icon.transform.localPosition.z);
+            controls_border_icon.transform.localPosition = new Vector3(2.467f + column * 0.25f, controls_border_icon.transform.localPosition.y, controls_border_icon.transform.localPosition.z);
             controls_border_icon.SetActive(true);
             
             // output if retrying
@@ -145,26 +145,26 @@ public class SettingsMenu : MonoBehaviour
                 }
             }
             // Menu again means "none". If more than one arrow is held, the last check (left) wins.
-            KeyCode emptyKeyCode = KeyCode.Menu;
+            KeyCode arrowKeyCode = KeyCode.Menu;
             bool arrowKeyPressed = false;
             string arrowKeyTranscription = "";
             if (Input.GetKey(KeyCode.UpArrow)){
-                emptyKeyCode = KeyCode.UpArrow;
+                arrowKeyCode = KeyCode.UpArrow;
                 arrowKeyTranscription = "up";
                 arrowKeyPressed = true;
             }
             if (Input.GetKey(KeyCode.RightArrow)){
-                emptyKeyCode = KeyCode.RightArrow;
+                arrowKeyCode = KeyCode.RightArrow;
                 arrowKeyTranscription = "->";
                 arrowKeyPressed = true;
             }
             if (Input.GetKey(KeyCode.DownArrow)){
-                emptyKeyCode = KeyCode.DownArrow;
+                arrowKeyCode = KeyCode.DownArrow;
                 arrowKeyTranscription = "dwn";
                 arrowKeyPressed = true;
             }
             if (Input.GetKey(KeyCode.LeftArrow)){
-                emptyKeyCode = KeyCode.LeftArrow;
+                arrowKeyCode = KeyCode.LeftArrow;
                 arrowKeyTranscription = "<-";
                 arrowKeyPressed = true;
             }
@@ -175,32 +175,32 @@ public class SettingsMenu : MonoBehaviour
                     case "UP":
                         // Always true here, because arrowKeyPressed is only set together with a
                         // real arrow code.
-                        if (emptyKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
-                            controls[0] = emptyKeyCode;
+                        if (arrowKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
+                            controls[0] = arrowKeyCode;
                         }                                    // save the char to the text
                         up.text = arrowKeyTranscription;
                         break;
                     case "RIGHT":
-                        if (emptyKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
-                            controls[1] = emptyKeyCode;
+                        if (arrowKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
+                            controls[1] = arrowKeyCode;
                         }                                    // save the char to the text
                         right.text = arrowKeyTranscription;
                         break;
                     case "DOWN":
-                        if (emptyKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
-                            controls[2] = emptyKeyCode;
+                        if (arrowKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
+                            controls[2] = arrowKeyCode;
                         }                                    // save the char to the text
                         down.text = arrowKeyTranscription;
                         break;
                     case "LEFT":
-                        if (emptyKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
-                            controls[3] = emptyKeyCode;
+                        if (arrowKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
+                            controls[3] = arrowKeyCode;
                         }                                    // save the char to the text
                         left.text = arrowKeyTranscription;
                         break;
                     case "ATTACK":
-                        if (emptyKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
-                            controls[4] = emptyKeyCode;
+                        if (arrowKeyCode != KeyCode.Menu){    // write the keyucode to the corresponding variable
+                            controls[4] = arrowKeyCode;
                         }                                    // save the char to the text
                         attack.text = arrowKeyTranscription;
                         break;

@@ -139,13 +139,13 @@ public class UpdateLeadCrewmember : MonoBehaviour
                         int num_crewmembs_settings = GameObject.Find("GameController").GetComponent<CharacterBank>().crewmembers.Count;
                         for (int i = 0; i < num_crewmembs_settings; i++)
                         {
-                            string a = i.ToString();
-                            GameObject.Find(a).GetComponent<CharacterController>().enabled = false;
-                            GameObject.Find(a).transform.Find("item").gameObject.SetActive(false);
-                            GameObject.Find(a).transform.Find("face").gameObject.SetActive(false);
-                            GameObject.Find(a).transform.Find("head").gameObject.SetActive(false);
-                            GameObject.Find(a).transform.Find("hat").gameObject.SetActive(false);
-                            GameObject.Find(a).transform.Find("body").gameObject.SetActive(false);
+                            string index = i.ToString();
+                            GameObject.Find(index).GetComponent<CharacterController>().enabled = false;
+                            GameObject.Find(index).transform.Find("item").gameObject.SetActive(false);
+                            GameObject.Find(index).transform.Find("face").gameObject.SetActive(false);
+                            GameObject.Find(index).transform.Find("head").gameObject.SetActive(false);
+                            GameObject.Find(index).transform.Find("hat").gameObject.SetActive(false);
+                            GameObject.Find(index).transform.Find("body").gameObject.SetActive(false);
                             GameObject.Find("GameController").GetComponent<Inventory>().enabled = false;
                         }
                     } else if (trigger_name == "menu_exit")
@@ -158,31 +158,31 @@ public class UpdateLeadCrewmember : MonoBehaviour
                         int num_crewmembs_settings = GameObject.Find("GameController").GetComponent<GameController>().numCrewmembers;
                         for (int i = 0; i < num_crewmembs_settings; i++)
                         {
-                            string a = i.ToString();
+                            string index = i.ToString();
                             int lead_index_settings = GameObject.Find("GameController").GetComponent<GameController>().currentCrewmember;
                             if (GameObject.Find("GameController").GetComponent<CharacterBank>().getCrewmember(i).Alive)
                             {
                                 if (lead_index_settings == i)
                                 {
-                                    GameObject.Find(a).GetComponent<CharacterController>().enabled = true;
+                                    GameObject.Find(index).GetComponent<CharacterController>().enabled = true;
                                 }
-                                GameObject.Find(a).transform.Find("item").gameObject.SetActive(true);
-                                GameObject.Find(a).transform.Find("face").gameObject.SetActive(true);
-                                GameObject.Find(a).transform.Find("head").gameObject.SetActive(true);
-                                GameObject.Find(a).transform.Find("hat").gameObject.SetActive(true);
-                                GameObject.Find(a).transform.Find("body").gameObject.SetActive(true);
+                                GameObject.Find(index).transform.Find("item").gameObject.SetActive(true);
+                                GameObject.Find(index).transform.Find("face").gameObject.SetActive(true);
+                                GameObject.Find(index).transform.Find("head").gameObject.SetActive(true);
+                                GameObject.Find(index).transform.Find("hat").gameObject.SetActive(true);
+                                GameObject.Find(index).transform.Find("body").gameObject.SetActive(true);
                             }
                             GameObject.Find("GameController").GetComponent<Inventory>().enabled = true;
-                            GameObject.Find(a).GetComponent<CharacterController>().reloadControls();
-                            GameObject.Find(a).transform.Find("item").transform.Find("image").GetComponent<Weapon>().reloadControls();
+                            GameObject.Find(index).GetComponent<CharacterController>().reloadControls();
+                            GameObject.Find(index).transform.Find("item").transform.Find("image").GetComponent<Weapon>().reloadControls();
                         }
 
                     }
 
                     if (settingsActive == true && trigger_name != "sfx_collider" && trigger_name.Length >= 16)
                     {
-                        string a = trigger_name.Substring(16);
-                        GameObject.Find("cam").transform.Find("HUD").transform.Find("Settings_Menu").gameObject.GetComponent<SettingsMenu>().updateControl(a);
+                        string control = trigger_name.Substring(16);
+                        GameObject.Find("cam").transform.Find("HUD").transform.Find("Settings_Menu").gameObject.GetComponent<SettingsMenu>().updateControl(control);
                     }
 
                     if (trigger_name == "sfx_collider")
